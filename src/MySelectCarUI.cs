@@ -478,7 +478,7 @@ public class MySelectCarUI : MonoBehaviour
 /// Draws one upgrade row: filled level sprites and the next level's price. itemflg selects the row,
 /// 0..3.
 /// </summary>
-public class MyUpGradeStart : MonoBehaviour
+public class UpGradeStart : MonoBehaviour
 {
     public UILabel coinlable;
     public GameObject Spritebg2;
