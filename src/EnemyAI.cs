@@ -324,6 +324,18 @@ public class EnemyAI : MonoBehaviour
     }
 
     /// <summary>
+    /// A click on the AI car sends it back to the nearest lane centre.
+    /// </summary>
+    void OnMouseDown()
+    {
+        if (isAI)
+        {
+            TriggerCheck.isClickAI = true;
+            StartCoroutine(AIBackToNearTrack());
+        }
+    }
+
+    /// <summary>
     /// Waits 1 s and then arms the lane-return so ClickedAICarMoveAndRotate re-sorts the position.
     /// </summary>
     public IEnumerator AIBackToNearTrack()
