@@ -13,8 +13,8 @@ public class BombTTrigger : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other) {
-		// Tests this object's own tag, not the other collider's. Hides itself and its child.
-		if (_transform.tag == "Player" )
+		// Hides itself and its child when the player drives onto it.
+		if (other.tag == "Player" )
 		{
 			gameObject.SetActive(false);
 			transform.FindChild("virtical11").gameObject.SetActive(false);
