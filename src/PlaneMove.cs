@@ -76,10 +76,10 @@ public class PlaneMove : MonoBehaviour
         }
         else if (PlaneState == 4)
         {
+            Player.IsPlane = false;
             y = Mathf.Min(y + climb, parkY);
             if (y == parkY)
             {
-                Player.IsPlane = false;
                 PlaneState = 0;
             }
         }

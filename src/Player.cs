@@ -240,7 +240,7 @@ public class Player : MonoBehaviour
             if (coin.renderer.enabled && ahead >= 0f && ahead <= 30f)
             {
                 Vector3 to = new Vector3(_transform.position.x, coin.transform.position.y, _transform.position.z);
-                coin.transform.position += (to - coin.transform.position) * 0.2f;
+                coin.transform.position += (to - coin.transform.position) * 0.5f;
             }
         }
     }

@@ -60,7 +60,7 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            now = frame * (double)Time.deltaTime;
+            now = frame * 0.02;
             foreach (MonoBehaviour mb in Live())
                 if (!mb.started) { mb.started = true; Call(mb, "Start"); }
             Triggers();
