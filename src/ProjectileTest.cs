@@ -6,8 +6,7 @@ using UnityEngine;
 public class ProjectileTest : MonoBehaviour
 {
     public bool move;
-    public float speed = 40f;
-
+    private float speed = 40f;
     private GameObject target;
 
     public void settarget(GameObject target)
