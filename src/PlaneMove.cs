@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The bomber of the plane stage. PlaneState: 0 waiting, 1 coming, 2 bombing, 3 shot down, 4 leaving.
+/// The bomber of the plane stage. PlaneState: 0 waiting, 1 coming, 2 bombing, 3 shot down, 4 climbing back.
 /// </summary>
 public class PlaneMove : MonoBehaviour
 {
@@ -70,8 +70,9 @@ public class PlaneMove : MonoBehaviour
             y -= climb;
             if (y < -10f)
             {
+                // It climbs back to its park, so a missile lodged in it stays inside.
                 falling = false;
-                PlaneState = 0;
+                PlaneState = 4;
             }
         }
         else if (PlaneState == 4)

@@ -352,6 +352,9 @@ public class RaceTests : GameTest
         Assert.Equal(0f, PlayerCar.position.y);
         Assert.False(Find("cloud1").activeSelf);
         Assert.True(Get<Animation>("shooter").IsPlaying("aim1"));
+        Frames(500);
+        Assert.Equal(3, PlaneMove.PlanebeAttacttimes);
+        Assert.False(Player.IsReward);
     }
 
     [Fact]
