@@ -225,7 +225,7 @@ public static class Scenes
         ui.AddComponent<MainGameUI>();
         UIMove tip = Make("tip", ui, -300).AddComponent<UIMove>();
         tip.init_X = -300;
-        tip.target_X = 0;
+        tip.target_X = 100;
         tip.movespeed = 20;
 
         Box(Make("Plane", null, 0, 60, 30, "Plane"), 4, 2, 4).AddComponent<PlaneMove>();

@@ -379,7 +379,10 @@ public class RaceTests : GameTest
     [Fact]
     public void TheSmallSceneScriptsRun()
     {
-        Race();
+        Assert.True(Host.Load(5));
+        Frames(5);
+        Assert.InRange(Find("UI/tip").transform.localPosition.x, -290f, 90f);
+        Frames(147);
         ClearRoad();
         Frames(100);
         float spin = Find("Che").transform.localEulerAngles.z;
@@ -391,7 +394,7 @@ public class RaceTests : GameTest
         Assert.Equal(1f, (look.x * toCamera.x + look.y * toCamera.y + look.z * toCamera.z) / Vector3.Distance(Vector3.zero, toCamera), 3);
         Assert.False(Find("Player/Feng").activeSelf);
         Assert.Equal(PlayerCar.position.z, Pos("Invincle5").z, 2);
-        Assert.Equal(0f, Find("UI/tip").transform.localPosition.x);
+        Assert.Equal(100f, Find("UI/tip").transform.localPosition.x);
         Assert.True(Get<Animation>("shooter").IsPlaying("aim1"));
         Assert.NotNull(Find("coinplane"));
         Put(Find("Player"), 0, 300);
