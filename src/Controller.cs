@@ -79,9 +79,9 @@ public class Controller : MonoBehaviour
             {
                 tempY = 0;
             }
-            // Forward step is tied to a fixed 0.02 s step, not Time.deltaTime, so speed on screen
-            // follows the frame rate; e.g. 60 * 0.02 * ratio 1 gives 1.2 units per frame.
-            _transform.position = new Vector3(_transform.position.x, tempY, _transform.position.z + Constant.PLAYER_SPEED * 0.02f * Player.self.GetRatio());
+            // Forward step scales with the frame time; e.g. 60 * 0.02 s * ratio 1 gives 1.2 units
+            // in a 50 fps frame.
+            _transform.position = new Vector3(_transform.position.x, tempY, _transform.position.z + Constant.PLAYER_SPEED * Time.deltaTime * Player.self.GetRatio());
         }
 
         KeyCodeControl();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves forward with the player's speed ratio, assuming a fixed 0.02 s step.
+/// Moves forward with the player's speed ratio, as the car does.
 /// </summary>
 public class Invincle5Transform : MonoBehaviour
 {
@@ -13,7 +13,6 @@ public class Invincle5Transform : MonoBehaviour
 
     void Update()
     {
-        // Per-frame step that assumes 0.02 s frames, not Time.deltaTime.
-        _transform.position = new Vector3(_transform.position.x, _transform.position.y, _transform.position.z + Constant.PLAYER_SPEED * 0.02f * Player.self.GetRatio());
+        _transform.position = new Vector3(_transform.position.x, _transform.position.y, _transform.position.z + Constant.PLAYER_SPEED * Time.deltaTime * Player.self.GetRatio());
     }
 }

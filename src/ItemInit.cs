@@ -35,7 +35,7 @@ public class ItemInit : MonoBehaviour
             }
 
             _transform.rotation = Quaternion.Euler(angleX, x, 0f);
-            _transform.position = new Vector3(_transform.position.x, _transform.position.y, _transform.position.z + speed * 0.02f * Player.self.GetRatio());
+            _transform.position = new Vector3(_transform.position.x, _transform.position.y, _transform.position.z + speed * Time.deltaTime * Player.self.GetRatio());
         }
         // Every item is destroyed while the player is in plane mode.
         if (Player.IsPlane)

@@ -20,9 +20,9 @@ public class Move : MonoBehaviour {
 		// Coins are never moved here. Every other object must carry an EnemyAI, and it stops
 		// moving while asleep.
 		if(_transform.tag != "Coin" && _transform.tag !="coin2" && _transform.tag != "coin3" && !GetComponent<EnemyAI>().isSleep){
-  			// The step is speed × 0.02 × ratio per frame, with the ratio floored at 0.5. With
-  			// speed 30 and a ratio of 0.3, that is 30 × 0.02 × 0.5 = 0.3 units.
-  			_transform.position = new Vector3(_transform.position.x,_transform.position.y,_transform.position.z + speed * 0.02f * (Player.self.GetRatio() < 0.5f ? 0.5f : Player.self.GetRatio()));
+  			// The step is speed × deltaTime × ratio, with the ratio floored at 0.5. With
+  			// speed 30, a 0.02 s frame and a ratio of 0.3, that is 30 × 0.02 × 0.5 = 0.3 units.
+  			_transform.position = new Vector3(_transform.position.x,_transform.position.y,_transform.position.z + speed * Time.deltaTime * (Player.self.GetRatio() < 0.5f ? 0.5f : Player.self.GetRatio()));
 		}
 		// Recycle once 12 units behind the player, or only 5 behind while TriggerCheck.isTrigger
 		// is set.
