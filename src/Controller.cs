@@ -202,8 +202,8 @@ public class Controller : MonoBehaviour
                     {
                         euler.y += (0 - euler.y) * 0.005f;
                         _transform.localEulerAngles = euler;
-                        setWheellocalEulerAngles(euler);
                     }
+                    setWheellocalEulerAngles(euler);
 
                 }
                 if (euler.y >= 345)
@@ -212,8 +212,8 @@ public class Controller : MonoBehaviour
                     {
                         euler.y += (360 - euler.y) * 0.005f;
                         _transform.localEulerAngles = euler;
-                        setWheellocalEulerAngles(euler);
                     }
+                    setWheellocalEulerAngles(euler);
                 }
             }
         }
@@ -232,9 +232,8 @@ public class Controller : MonoBehaviour
         }
         if (Player.gameState != Constant.State_Pause && Player.gameState != Constant.State_Gameover)
         {
-            // Adds 50 degrees of roll per call; the lean loop calls this up to 200 times a frame,
-            // so spin speed varies.
-            wheeleuler.x += 50;
+            // Adds 50 degrees of roll a frame, kept within 0..360.
+            wheeleuler.x = (wheeleuler.x + 50) % 360;
         }
         else
         {

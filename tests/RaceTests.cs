@@ -47,6 +47,12 @@ public class RaceTests : GameTest
         Frames(40);
         Assert.Equal(2, Get<Controller>("Player").track);
         Assert.InRange(PlayerCar.position.x, -2.1f, -1.95f);
+
+        Transform wheel = Find("car1/car/WheelL1").transform;
+        Vector3 roll = wheel.localRotation * Vector3.forward;
+        Frames(1);
+        Vector3 next = wheel.localRotation * Vector3.forward;
+        Assert.Equal((float)Math.Cos(50 * Math.PI / 180), roll.x * next.x + roll.y * next.y + roll.z * next.z, 2);
     }
 
     [Fact]
