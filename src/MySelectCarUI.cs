@@ -52,7 +52,11 @@ public class MySelectCarUI : MonoBehaviour
     private float[,] fillAmountValue = new float[,] { { 0.3f, 0.3f, 0.2f ,0.2f }, { 0.4f, 0.6f, 0.4f, 0.4f}, { 0.6f, 0.6f, 0.6f, 0.6f }, { 0.6f, 0.8f, 0.8f,0.6f } };
     private void OnEnable()
     {
-        // Every time the screen is shown, selection restarts at the first car.
+        // Every time the screen is shown, selection steps back to the first car and its badges.
+        while (Player.selecetIndex > 1)
+        {
+            OnPrevClick();
+        }
         Player.selecetIndex = 1;
         ChangeCar();
     }

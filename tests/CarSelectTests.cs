@@ -40,6 +40,12 @@ public class CarSelectTests : GameTest
         Send("UI", "OnPrevClick");
         Assert.Equal(3, Player.selecetIndex);
         Assert.Equal("10,000", Screen.price.text);
+
+        Find("UI").SetActive(false);
+        Find("UI").SetActive(true);
+        Assert.Equal(1, Player.selecetIndex);
+        Assert.True(Screen.carbrand[0].activeSelf && Screen.carrank[0].activeSelf && Screen.carstar[0].activeSelf);
+        Assert.False(Screen.carbrand[2].activeSelf || Screen.carrank[2].activeSelf || Screen.carstar[1].activeSelf);
     }
 
     [Fact]
