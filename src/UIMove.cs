@@ -63,7 +63,7 @@ using System.Collections;
 					{
 						if(init_X!=0)
 						_transform.localPosition=new Vector3(init_X,_transform.localPosition.y,_transform.localPosition.z);
-						else if(init_Y!=0)  
+						if(init_Y!=0)  
 						_transform.localPosition=new Vector3(_transform.localPosition.x,init_Y,_transform.localPosition.z);
 						StartCoroutine(SetStartmoveTure(2.0f));
 					}
